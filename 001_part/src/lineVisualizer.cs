@@ -1,0 +1,44 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class lineVisualizer : MonoBehaviour
+{
+    public int detail;
+    public float amplitude;
+    private float startPosition;
+
+    public lineVisualizer()
+    {
+        this.detail = 500;
+        this.amplitude = 0.1f;
+    }
+
+    public virtual void Start()
+    {
+        this.startPosition = this.transform.localPosition.y;
+    }
+
+    public virtual void Update()
+    {
+        float[] array = new float[this.detail];
+        // GetOutputData fills the array with the latest mixed samples from channel 0; its length
+        // sets how many are read, and Unity expects a power of two from 64 to 8192.
+        AudioListener.GetOutputData(array, 0);
+        float num = 0.0f;
+        for (int index = 0; index < array.Length; ++index)
+            num += Math.Abs(array[index]);
+        // Rectified samples are summed, so height grows with detail, e.g. 500 samples averaging
+        // 0.02 lift the object 1.0 at amplitude 0.1.
+        float num2 = this.startPosition + num * this.amplitude;
+        Vector3 localPosition = this.transform.localPosition;
+        localPosition.y = num2;
+        Transform transform = this.transform;
+        transform.localPosition = localPosition;
+    }
+
+    public virtual void Main()
+    {
+    }
+
+}
