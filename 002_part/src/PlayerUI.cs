@@ -24,6 +24,8 @@ public class PlayerUI : MonoBehaviour {
 
 	private Readyup readyScript;
 
+	private float roundTime;
+
 	public void SetPlayer(PlayerManager _player) {
 		player = _player;
 	}
@@ -47,6 +49,8 @@ public class PlayerUI : MonoBehaviour {
       
         if (Readyup.gameStarted) { 
             startGameText.gameObject.SetActive(false);
+            roundTime += Time.deltaTime;
+            timer = (int)roundTime;
         }
 
     }

@@ -1,0 +1,2 @@
+// Stands for the online database asset that PlayerUI names in a using line; nothing of it is called.
+namespace DatabaseControl { }
