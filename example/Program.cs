@@ -105,8 +105,9 @@ public static class Program
 					if (Enum.TryParse(word, true, out KeyCode key))
 						keys.Add(key);
 
-			int heard = Math.Min(sound.Length, frame * sampleRate / 2);
-			AudioListener.heard.AddRange(sound.Skip(AudioListener.heard.Count).Take(heard - AudioListener.heard.Count));
+			// The sound played up to this frame's time, then silence.
+			while (AudioListener.heard.Count < frame * sampleRate / 2)
+				AudioListener.heard.Add(AudioListener.heard.Count < sound.Length ? sound[AudioListener.heard.Count] : 0f);
 			Level.Frame(keys.ToArray());
 
 			Console.WriteLine("frame {0}: timer {1}, health {2}, pause menu {3}, start prompt {4}, chasing {5}, waves shown: {6}, track {7}, line y {8:0.000}",
