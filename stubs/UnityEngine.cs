@@ -147,9 +147,15 @@ namespace UnityEngine
 	{
 		public static List<float> heard = new List<float>();
 
-		// Fills samples with the newest of what was heard, the newest last.
+		// Fills samples with the newest of what was heard, the newest last. As in the engine, a length that is not a
+		// power of two from 64 to 8192 is reported and leaves samples unfilled.
 		public static void GetOutputData(float[] samples, int channel)
 		{
+			if (samples.Length < 64 || samples.Length > 8192 || (samples.Length & (samples.Length - 1)) != 0)
+			{
+				Debug.Log("GetOutputData: length must be a power of two from 64 to 8192");
+				return;
+			}
 			int count = Math.Min(samples.Length, heard.Count);
 			heard.CopyTo(heard.Count - count, samples, samples.Length - count, count);
 		}

@@ -10,7 +10,7 @@ public class lineVisualizer : MonoBehaviour
 
     public lineVisualizer()
     {
-        this.detail = 500;
+        this.detail = 512;
         this.amplitude = 0.1f;
     }
 
@@ -28,8 +28,8 @@ public class lineVisualizer : MonoBehaviour
         float num = 0.0f;
         for (int index = 0; index < array.Length; ++index)
             num += Math.Abs(array[index]);
-        // Rectified samples are summed, so height grows with detail, e.g. 500 samples averaging
-        // 0.02 lift the object 1.0 at amplitude 0.1.
+        // Rectified samples are summed, so height grows with detail, e.g. 512 samples averaging
+        // 0.02 lift the object 1.024 at amplitude 0.1.
         float num2 = this.startPosition + num * this.amplitude;
         Vector3 localPosition = this.transform.localPosition;
         localPosition.y = num2;
