@@ -21,20 +21,19 @@ public class lineVisualizer : MonoBehaviour
 
     public virtual void Update()
     {
-        float[] array = new float[this.detail];
+        float[] samples = new float[this.detail];
         // GetOutputData fills the array with the latest mixed samples from channel 0; its length
         // sets how many are read, and Unity expects a power of two from 64 to 8192.
-        AudioListener.GetOutputData(array, 0);
-        float num = 0.0f;
-        for (int index = 0; index < array.Length; ++index)
-            num += Math.Abs(array[index]);
+        AudioListener.GetOutputData(samples, 0);
+        float sum = 0.0f;
+        for (int index = 0; index < samples.Length; ++index)
+            sum += Math.Abs(samples[index]);
         // Rectified samples are summed, so height grows with detail, e.g. 512 samples averaging
         // 0.02 lift the object 1.024 at amplitude 0.1.
-        float num2 = this.startPosition + num * this.amplitude;
+        float height = this.startPosition + sum * this.amplitude;
         Vector3 localPosition = this.transform.localPosition;
-        localPosition.y = num2;
-        Transform transform = this.transform;
-        transform.localPosition = localPosition;
+        localPosition.y = height;
+        this.transform.localPosition = localPosition;
     }
 
     public virtual void Main()
