@@ -53,8 +53,7 @@ public class Readyup : MonoBehaviour
     {
 		if (Input.GetKeyDown(KeyCode.K)) {
 			// Reads the current target, so one must already be set before K is pressed.
-			PlayerSetup newReg = EnemyMovement.target.GetComponent<PlayerSetup>();
-			newReg.isTagged = false;
+			EnemyMovement.target.GetComponent<PlayerSetup>().isTagged = false;
 			SetStartTarget();
 		}
 
@@ -75,8 +74,7 @@ public class Readyup : MonoBehaviour
         CollectPlayers();
         // Untagging before the draw lets the old target be chosen again; with one player it is the
         // only choice.
-        PlayerSetup newReg = EnemyMovement.target.GetComponent<PlayerSetup>();
-        newReg.isTagged = false;
+        EnemyMovement.target.GetComponent<PlayerSetup>().isTagged = false;
         SetStartTarget();
     }
     public void CollectPlayers()
@@ -84,7 +82,7 @@ public class Readyup : MonoBehaviour
         //creating an array of players from all the objects with a player tag
         players = GameObject.FindGameObjectsWithTag("Player");
 
-        //an array of transforms of the playerr objects
+        //an array of transforms of the player objects
         playerTransforms = new Transform[players.Length];
 
         for (int x = 0; x < playerTransforms.Length; x++)
@@ -95,8 +93,7 @@ public class Readyup : MonoBehaviour
             // 1 to Player 4 only log.
             if (players[x].transform.name == "Player 1")
             {
-                Image[] waveSpritesP1 = new Image[3];
-                waveSpritesP1 = players[x].transform.FindChild("Graphics").FindChild("NameplateCanvas").FindChild("WaveSequence1").GetComponentsInChildren<Image>();
+                Image[] waveSpritesP1 = players[x].transform.FindChild("Graphics").FindChild("NameplateCanvas").FindChild("WaveSequence1").GetComponentsInChildren<Image>();
                 foreach (Image img in waveSpritesP1)
                 {
                     img.enabled = true;
@@ -104,8 +101,7 @@ public class Readyup : MonoBehaviour
             }
             else if (players[x].transform.name == "Player 2")
             {
-                Image[] waveSpritesP2 = new Image[3];
-                waveSpritesP2 = players[x].transform.FindChild("Graphics").FindChild("NameplateCanvas").FindChild("WaveSequence2").GetComponentsInChildren<Image>();
+                Image[] waveSpritesP2 = players[x].transform.FindChild("Graphics").FindChild("NameplateCanvas").FindChild("WaveSequence2").GetComponentsInChildren<Image>();
                 foreach (Image img in waveSpritesP2)
                 {
                     img.enabled = true;
@@ -113,8 +109,7 @@ public class Readyup : MonoBehaviour
             }
             else if (players[x].transform.name == "Player 3")
             {
-                Image[] waveSpritesP3 = new Image[3];
-                waveSpritesP3 = players[x].transform.FindChild("Graphics").FindChild("NameplateCanvas").FindChild("WaveSequence3").GetComponentsInChildren<Image>();
+                Image[] waveSpritesP3 = players[x].transform.FindChild("Graphics").FindChild("NameplateCanvas").FindChild("WaveSequence3").GetComponentsInChildren<Image>();
                 foreach (Image img in waveSpritesP3)
                 {
                     img.enabled = true;
@@ -122,8 +117,7 @@ public class Readyup : MonoBehaviour
             }
             else if (players[x].transform.name == "Player 4")
             {
-                Image[] waveSpritesP4 = new Image[3];
-                waveSpritesP4 = players[x].transform.FindChild("Graphics").FindChild("NameplateCanvas").FindChild("WaveSequence4").GetComponentsInChildren<Image>();
+                Image[] waveSpritesP4 = players[x].transform.FindChild("Graphics").FindChild("NameplateCanvas").FindChild("WaveSequence4").GetComponentsInChildren<Image>();
                 foreach (Image img in waveSpritesP4)
                 {
                     img.enabled = true;
@@ -148,8 +142,7 @@ public class Readyup : MonoBehaviour
 
         print("Targeting " + EnemyMovement.target.transform.name);
 
-        PlayerSetup newReg = EnemyMovement.target.GetComponent<PlayerSetup>();
-        newReg.isTagged = true;
+        EnemyMovement.target.GetComponent<PlayerSetup>().isTagged = true;
     }   
 
     public void SetStartTarget()
@@ -168,8 +161,7 @@ public class Readyup : MonoBehaviour
 
         print("Targeting " + EnemyMovement.target.transform.name);
 
-        PlayerSetup newReg = EnemyMovement.target.GetComponent<PlayerSetup>();
-        newReg.isTagged = true;
+        EnemyMovement.target.GetComponent<PlayerSetup>().isTagged = true;
     }
 
     public void StartGame()
